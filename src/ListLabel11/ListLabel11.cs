@@ -282,7 +282,10 @@ namespace evrilix.ListLabel11
 
 		int ILLXObject.SetFont(IntPtr pLF, int nSize, System.IntPtr rgbColor)
 		{			
-			this.Font = System.Drawing.Font.FromLogFont(pLF);
+			LOGFONT lf = (LOGFONT)Marshal.PtrToStructure(pLF, typeof(LOGFONT));
+			FontStyle style = (lf.lfWeight >= 700 ? FontStyle.Bold : FontStyle.Regular) | (lf.lfItalic != 0 ? FontStyle.Italic : 0)
+				| (lf.lfUnderline != 0 ? FontStyle.Underline : 0) | (lf.lfStrikeOut != 0 ? FontStyle.Strikeout : 0);
+			this.Font = new Font(lf.lfFaceName, Math.Abs(lf.lfHeight), style, GraphicsUnit.Pixel);
 			return 0;
 		}
 
