@@ -153,7 +153,7 @@ namespace evrilix.ListLabel11
 					SendMessage(this.Handle,LLP_SETFILENAMEW,0,value);
 
 					// C API will not delete file when it's closed: check if it's a temp file and must be deleted
-					if ((oldFilename!=string.Empty)&&(this.m_CloseMode==LlPreviewControlCloseMode.DeleteFile))
+					if ((oldFilename!=string.Empty)&&(oldFilename!=value)&&(this.m_CloseMode==LlPreviewControlCloseMode.DeleteFile))
 						System.IO.File.Delete(oldFilename);
 				}
 			}
