@@ -20,9 +20,7 @@ namespace evrilix.ListLabel11
 				ViewState["FileURL"] = "";
 				ViewState["CabFileURL"] = "cmll11v.cab";
 				ViewState["CabFileVersion"] = "11,0,0,0";
-				// This seeded text differs from the DefaultValue declared on the property. Render
-				// never writes this text into the page.
-				ViewState["ActiveXNotSupportedText"] = "<p>ActiveX support disabled. Unable to show plugin...</p>";
+				ViewState["ActiveXNotSupportedText"] = "<p>It seems as if you have ActiveX support disabled in your Browser's security page.</p>";
 				ViewState["ToolBarEnabled"] = true;
 				// The 400 and 300 casts give pixel units. Width and Height read straight from view
 				// state, so they always cast back to Unit.
@@ -185,6 +183,7 @@ namespace evrilix.ListLabel11
 			// bool.ToString gives in C#.
 			renderString += " <param name=\"ToolbarEnabled\" value=\"" + (this.ToolBarEnabled?"True":"False") + "\">\n";
 			renderString += " <param name=\"Enabled\" value=\"" + (Enabled?"True":"False") + "\">\n";
+			renderString += ActiveXNotSupportedText + "\n"; // shown where the plug-in can't run
 			renderString += "</object>\n"; // Finish the OBJECT tag
 
 			writer.Write(renderString);
