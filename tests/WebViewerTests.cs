@@ -22,7 +22,7 @@ namespace evrilix.ListLabel11.Tests
 				return this.SaveViewState();
 			}
 
-			public void Load(object state)
+			public void Restore(object state)
 			{
 				this.LoadViewState(state);
 			}
@@ -58,7 +58,7 @@ namespace evrilix.ListLabel11.Tests
 			before.Width = Unit.Percentage(100);
 			before.Height = Unit.Pixel(600);
 			PostBackViewer after = new PostBackViewer();
-			after.Load(before.Save());
+			after.Restore(before.Save());
 			after.ID = "viewer";
 			after.BorderWidth = Unit.Pixel(2);
 			after.CssClass = "report";
