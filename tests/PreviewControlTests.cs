@@ -32,6 +32,9 @@ namespace evrilix.ListLabel11.Tests
 		[DllImport("libc")]
 		private static extern int open(string path, int flags, int mode);
 
+		[DllImport("libc")]
+		private static extern int close(int fd);
+
 		private Form m_Form = new Form();
 		private ListLabelPreviewControl m_Control = new ListLabelPreviewControl();
 		private string m_File = PreviewFile("one", "two", "three");
@@ -58,7 +61,9 @@ namespace evrilix.ListLabel11.Tests
 		{
 			string path = Path.GetTempFileName();
 			int saved = dup(2);
-			dup2(open(path, 1, 0), 2);
+			int file = open(path, 1, 0);
+			dup2(file, 2);
+			close(file);
 			try
 			{
 				action();
@@ -66,6 +71,7 @@ namespace evrilix.ListLabel11.Tests
 			finally
 			{
 				dup2(saved, 2);
+				close(saved);
 			}
 			return File.ReadAllText(path);
 		}
