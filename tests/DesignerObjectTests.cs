@@ -99,16 +99,24 @@ namespace evrilix.ListLabel11.Tests
 		{
 			DesignerObject saved = new DesignerObject(), loaded = new DesignerObject(), kept = new DesignerObject();
 			saved.ObjectProperties["Text"] = "abc";
+			saved.ObjectProperties["Color"] = Color.Red;
 			MemoryLlStream stream = new MemoryLlStream();
 			((ILLXObject)saved).GetParameters(stream);
 			((ILLXObject)loaded).SetParameters(stream);
 			Assert.Equal("abc", loaded.ObjectProperties["Text"]);
+			Assert.Equal(Color.Red, loaded.ObjectProperties["Color"]);
 
 			MemoryLlStream unreadable = new MemoryLlStream();
 			int written;
 			unreadable.Write(new byte[] { 1, 2, 3 }, 3, out written);
 			kept.ObjectProperties["Text"] = "old";
 			((ILLXObject)kept).SetParameters(unreadable);
+			Assert.Equal("old", kept.ObjectProperties["Text"]);
+
+			saved.ObjectProperties["List"] = new System.Collections.ArrayList();
+			MemoryLlStream otherTypes = new MemoryLlStream();
+			((ILLXObject)saved).GetParameters(otherTypes);
+			((ILLXObject)kept).SetParameters(otherTypes);
 			Assert.Equal("old", kept.ObjectProperties["Text"]);
 		}
 

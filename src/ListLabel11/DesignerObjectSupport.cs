@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 
 namespace evrilix.ListLabel11 
@@ -20,6 +22,23 @@ namespace evrilix.ListLabel11
 	/// Represents the method that handles the CreateDesignerObject event.
 	/// </summary>
 	public delegate void CreateDesignerObjectHandler(object sender, CreateDesignerObjectEventArgs e);
+
+	/// <summary>
+	/// Lets the stored object parameters name only the Hashtable that holds them and values of plain data:
+	/// enums, Guid and Color. Primitives, strings, decimals, dates, time spans and their arrays name no type.
+	/// </summary>
+	internal class ObjectPropertiesBinder : SerializationBinder
+	{
+		/// <summary>
+		/// Gives the type the stored parameters name, or refuses it with a SerializationException.
+		/// </summary>
+		public override Type BindToType(string assemblyName, string typeName)
+		{
+			Type type = Type.GetType(typeName + ", " + assemblyName);
+			if ((type == typeof(Hashtable)) || (type == typeof(Guid)) || (type == typeof(Color)) || ((type != null) && type.IsEnum)) return type;
+			throw new SerializationException("The object parameters may not hold a " + typeName + ".");
+		}
+	}
 
 	/// <summary>
 	/// Creates the Graphics a designer object draws with.

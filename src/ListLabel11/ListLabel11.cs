@@ -138,10 +138,12 @@ namespace evrilix.ListLabel11
 				i.Seek(0, (int)SeekOrigin.Begin, out lNewPtrPos);
 				LlMemoryStream o = new LlMemoryStream(i);
 				BinaryFormatter f = new BinaryFormatter();
+				f.Binder = new ObjectPropertiesBinder();
 				this.m_ObjectProperties = (IDictionary)f.Deserialize(o);
 			}
 			catch 
 			{
+				return unchecked((int)0x80004005);
 			}
 
 			return 0;
@@ -185,8 +187,14 @@ namespace evrilix.ListLabel11
 		int ILLXObject.Show(IntPtr hDC, ref RECT prcPaint, IntPtr hExportProfJob, IntPtr hExportProfList, int nExportVerbosity, int nDestination, bool bSelected)
 		{
 			DrawDesignerObjectEventArgs e = new DrawDesignerObjectEventArgs(hDC, m_refhDC, (Rectangle)prcPaint);
-			this.OnDrawDesignerObject(e);
-			e.Dispose();
+			try
+			{
+				this.OnDrawDesignerObject(e);
+			}
+			finally
+			{
+				e.Dispose();
+			}
 			return 0;
 		}
 

@@ -150,7 +150,7 @@ namespace evrilix.ListLabel11
 				this.m_sFilename = value; 
 				if (!DesignMode) 
 				{
-					SendMessage(this.Handle,LLP_SETFILENAMEW,0,value);
+					if (this.IsHandleCreated) SendMessage(this.Handle,LLP_SETFILENAMEW,0,value);
 
 					// C API will not delete file when it's closed: check if it's a temp file and must be deleted
 					if ((oldFilename!=string.Empty)&&(oldFilename!=value)&&(this.m_CloseMode==LlPreviewControlCloseMode.DeleteFile))
