@@ -237,8 +237,7 @@ namespace evrilix.ListLabel11
 				base.BackColor = value;
 				if (!DesignMode) 
 				{
-                    int colref = ColorToColorref(value);
-					SendMessage(this.Handle,LLP_SETOPTION,LLP_OPTION_BACKCOLOR,colref);
+					SendMessage(this.Handle,LLP_SETOPTION,LLP_OPTION_BACKCOLOR,ColorToColorref(value));
 				}
 			}
 		}
@@ -522,8 +521,7 @@ namespace evrilix.ListLabel11
 		/// <returns>Is it save to close the preview?</returns>
 		public bool CanClose()
 		{
-			int rc = SendMessage(this.Handle,LLP_CANCLOSE,0,0);
-			if (rc == 1) return true; else return false;
+			return SendMessage(this.Handle,LLP_CANCLOSE,0,0) == 1;
 		}
 
 		/// <summary>
