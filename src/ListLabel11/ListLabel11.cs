@@ -133,13 +133,13 @@ namespace evrilix.ListLabel11
 		{
 			try 
 			{
-				ILlStream i = (ILlStream)pUnk;
+				ILlStream llStream = (ILlStream)pUnk;
 				long lNewPtrPos;
-				i.Seek(0, (int)SeekOrigin.Begin, out lNewPtrPos);
-				LlMemoryStream o = new LlMemoryStream(i);
-				BinaryFormatter f = new BinaryFormatter();
-				f.Binder = new ObjectPropertiesBinder();
-				this.m_ObjectProperties = (IDictionary)f.Deserialize(o);
+				llStream.Seek(0, (int)SeekOrigin.Begin, out lNewPtrPos);
+				LlMemoryStream stream = new LlMemoryStream(llStream);
+				BinaryFormatter formatter = new BinaryFormatter();
+				formatter.Binder = new ObjectPropertiesBinder();
+				this.m_ObjectProperties = (IDictionary)formatter.Deserialize(stream);
 			}
 			catch 
 			{
@@ -151,10 +151,10 @@ namespace evrilix.ListLabel11
 
 		int ILLXObject.GetParameters(object pUnk)
 		{
-			ILlStream i = (ILlStream) pUnk;
-			LlMemoryStream o = new LlMemoryStream(i);
-			BinaryFormatter f = new BinaryFormatter();
-			f.Serialize(o, this.m_ObjectProperties);			
+			ILlStream llStream = (ILlStream) pUnk;
+			LlMemoryStream stream = new LlMemoryStream(llStream);
+			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Serialize(stream, this.m_ObjectProperties);			
 			return 0;
 		}
 
@@ -703,15 +703,13 @@ namespace evrilix.ListLabel11
 		public class DesignerObjectEnumerator : System.Collections.IEnumerator 
 		{
 			private IEnumerator baseEnumerator;
-			private IEnumerable temp;
 
 			/// <summary>
 			/// DesignerObjectEnumerator.
 			/// </summary>
 			public DesignerObjectEnumerator(DesignerObjectCollection mappings) 
 			{
-				this.temp = ((IEnumerable)(mappings));
-				this.baseEnumerator = temp.GetEnumerator();
+				this.baseEnumerator = ((IEnumerable)(mappings)).GetEnumerator();
 			}
 
 			/// <summary>
